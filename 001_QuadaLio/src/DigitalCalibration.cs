@@ -168,7 +168,7 @@ namespace QuadaLio
 			// Because we can get a different value that we need to read 
 			// multiple times until we receive two sample point that 
 			// agree with each other
-			Command = bRisingEdge ? eREAD_REGISTER_COMMAND.READ_POSITIVE_EDGE: eREAD_REGISTER_COMMAND.READ_NEGATIVE_EDGE;
+			Command = bRisingEdge ? eREAD_REGISTER_COMMAND.READ_DICSR_POS_EDGE: eREAD_REGISTER_COMMAND.READ_DICSR_NEG_EDGE;
 
 			// At most 7 reads; if no two consecutive reads agree, the method returns false and
 			// Edges holds the last read.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using ProductionTestControlsLib;
-using QuadaLio.Properties;
 
 namespace QuadaLio
 {

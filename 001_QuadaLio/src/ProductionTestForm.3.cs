@@ -410,6 +410,11 @@ namespace QuadaLio
             }
         }
 
+        public void AddProgressString(String strProgress)
+        {
+            AddProgressString(strProgress, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
+        }
+
         public void AddProgressString(String strProgress, e_OUTPUT_HIGHLIGHT_LEVEL Level)
         {
             OutputListBoxControl.AddItem(strProgress, Level);

@@ -7,7 +7,6 @@ using System.Net.NetworkInformation;
 using NationalInstruments.NI4882;
 using System.Threading;
 using ProductionTestControlsLib;
-using ProductionTestSequence;
 
 namespace QuadaLio
 {
@@ -662,6 +661,16 @@ namespace QuadaLio
             // Resetting the page here re-checks all channels outside debug mode and clears the
             // option check boxes for the next board.
             InitializeCalibrationTabPage();
+        }
+
+        public void ReportProgressItem(String strProgress)
+        {
+            this.ReportProgressItem(strProgress, String.Empty, String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+        }
+
+        public void ReportProgressItem(String strProgress, String strStatus)
+        {
+            this.ReportProgressItem(strProgress, strStatus, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
         }
 
         public void ReportProgressItem(String strProgress, String strStatus, e_OUTPUT_HIGHLIGHT_LEVEL Level)

@@ -13,60 +13,17 @@ namespace QuadaLio
     {
         #region Data members
 
-        private ErrorProvider MainErrorProvider;
-        private BackgroundWorker BoardTestBackgroundWorker;
-        private ProductionTest TheProductionTest;
-        private Label EncoderDSPRevision;
-        private ProductionTestControlsLib.NumericTextBox DACGainValue;
-        private ProductionTestControlsLib.NumericTextBox DACOffsetValue;
-        private Button ReadDACButton;
-        private Button WriteDACButton;
-        private ComboBox DACADCChannelComboBox;
-        private ProductionTestControlsLib.PhoenixModuleRangeSelectionControl DACADCRanges;
-        private ProductionTestControlsLib.NumericTextBox ADCOffsetCoeff;
-        private ProductionTestControlsLib.NumericTextBox ADCGainCoeff;
-        private Button ReadADCCoeffButton;
-        private Button WriteADCCoeffButton;
-        private ComboBox VrefSelectionComboBox;
-        private Button ADCUpdate;
-        private Button OneShotReadAdcSampleButton;
-        private ProductionTestControlsLib.NumericTextBox ConversionRateHz;
-        private RadioButton EncoderBasedConversionsRadioButton;
-        private RadioButton TimerBasedConversionsRadioButton;
-        private Label ADCSample;
-        private ConfigurationSettings TheConfigurationSettings;
-        private CheckBox RebootAfterEncoderDspFlashCheckBox;
-        private Button ContinuousReadAdcSampleButton;
-        private ComboBox ContinuousAdcSampleUpdateRateComboBox;
-        private RadioButton VrefConnectedRadioButton;
-        private RadioButton FrontEndRadioButton;
-        private TextBox ADCConfigStatusTextBox;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestDigitalThresholds;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestAnalogImpedance;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestAnalogFilters;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestDigtalOutputs;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestDebug;
-        private ProductionTestControlsLib.PhoenixTestControl phxTestAnalogOffsets;
  
         #endregion
 
-        /// <summary>
-        /// Each of these views is the same ProductionTest object seen through an interface. Because
-        /// of the "as" cast, each is null if that interface is not implemented.
-        /// </summary>
-        public ICalibration CalibrationInterface => TheProductionTest as ICalibration;
 
 
-        public IVoltageSource VoltageSourceInterface => TheProductionTest as IVoltageSource;
 
         // ReSharper restore InconsistentNaming
 
 
-        public IBoardTest BoardTestInterface => TheProductionTest as IBoardTest;
 
-        public IDeviceInterface PhoenixDevice => TheProductionTest as IDeviceInterface;
 
-        private ProductionTestControlsLib.PhoenixTestControl phxTestAnalogNoise;
 
         #region DAC ADC Test Tab Page
 

@@ -5,7 +5,6 @@ namespace QuadaLio.IOTest
     using System.Threading;
     using QuadaLio;
 
-    using QuadaLio.PhoenixData;
 
     //**************************************************************
     /// <summary>

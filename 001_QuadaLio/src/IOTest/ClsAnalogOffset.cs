@@ -3,7 +3,6 @@ namespace QuadaLio.IOTest
     using System;
     using System.Threading;
     using QuadaLio;
-    using QuadaLio.PhoenixData;
 
     /// <summary>
     /// Represents the Analog Offset Test class.

@@ -1,0 +1,83 @@
+using System;
+
+namespace QuadaLio
+{
+    /// <summary>
+    /// Simple statistics over a block of ADC samples, used by the calibration routines.
+    /// </summary>
+    internal static class Statistics
+    {
+        #region FUNCTIONS-----------------------------------------------
+        public static double GetAverage(double[] Samples)
+        {
+            double dSum = 0.0;
+            foreach (double dSample in Samples)
+            {
+                dSum += dSample;
+            }
+            return dSum / Samples.Length;
+        }
+
+        public static double GetMaxValue(double[] Samples)
+        {
+            double dMax = Samples[0];
+            foreach (double dSample in Samples)
+            {
+                if (dSample > dMax)
+                {
+                    dMax = dSample;
+                }
+            }
+            return dMax;
+        }
+
+        public static double GetMinValue(double[] Samples)
+        {
+            double dMin = Samples[0];
+            foreach (double dSample in Samples)
+            {
+                if (dSample < dMin)
+                {
+                    dMin = dSample;
+                }
+            }
+            return dMin;
+        }
+
+        /// <summary>
+        /// Sample standard deviation (divides by N - 1); 0 for fewer than two samples.
+        /// </summary>
+        public static double GetStdDev(double[] Samples)
+        {
+            if (Samples.Length < 2)
+            {
+                return 0.0;
+            }
+            double dAverage = GetAverage(Samples);
+            double dSumOfSquares = 0.0;
+            foreach (double dSample in Samples)
+            {
+                dSumOfSquares += (dSample - dAverage) * (dSample - dAverage);
+            }
+            return Math.Sqrt(dSumOfSquares / (Samples.Length - 1));
+        }
+
+        /// <summary>
+        /// Counts the samples that lie farther than one standard deviation (GetStdDev) from Centre.
+        /// </summary>
+        public static int CountOutliersBeyondOneSigma(double Centre, double[] Samples)
+        {
+            double dSigma = GetStdDev(Samples);
+            int nOutliers = 0;
+            foreach (double dSample in Samples)
+            {
+                if (Math.Abs(dSample - Centre) > dSigma)
+                {
+                    nOutliers++;
+                }
+            }
+            return nOutliers;
+        }
+        #endregion
+    }
+}
