@@ -57,6 +57,7 @@ namespace BenchSimulator
         public const int Channels = 12;
         public const int RangeCount = 5;
         public static readonly int[] Ranges = { 1, 2, 5, 10, 50 };
+        public const uint MemoryBase = 0xE0000000u;   // the Main DSP's DDR2 base the program offers
         public const uint MemorySize = 256u * 1024u * 1024u;
 
         public const string ModelHp = "HP3245A";

@@ -684,7 +684,7 @@ namespace BenchSimulator
 
         /// <summary>
         /// Streams PROGRESS_UPDATE 0, 10 .. 100 %, one FAILED_MEMORY when the range runs past the
-        /// end of the 256 MiB, and ends with TEST_DONE (the final reply).
+        /// end of the 256 MiB from MemoryBase, and ends with TEST_DONE (the final reply).
         /// </summary>
         private int MemoryTest()
         {
@@ -692,8 +692,9 @@ namespace BenchSimulator
             uint start = m_In.ReadUInt32();
             uint length = m_In.ReadUInt32();
             Require(test >= 1 && test <= 4);
-            bool bFail = (ulong)start + length > BenchState.MemorySize;
-            uint failAddress = Math.Max(start, BenchState.MemorySize);
+            uint end = BenchState.MemoryBase + BenchState.MemorySize;
+            bool bFail = (ulong)start + length > end;
+            uint failAddress = Math.Max(start, end);
             ulong failPercent = (length == 0) ? 0 : ((ulong)failAddress - start) * 100 / length;
             bool bReported = false;
             for (uint percent = 0; percent <= 100; percent += 10)
