@@ -704,6 +704,11 @@ namespace QuadaLio
                     this.BoardTestBackgroundWorker.ReportProgress(PercentProgress, PgressInfo);
                 }
             }
+            else if (this.InvokeRequired)
+            {
+                // The digital compensation worker reports here; its text is written on the UI thread.
+                this.Invoke(new Action(() => this.ReportProgressItem(strProgress, strStatus, strDiagnostic, strVerify, strLinearization, PercentProgress, Level, OptArgs)));
+            }
             else
             {
                 // On the direct path, only non-empty strings are written, so passing String.Empty

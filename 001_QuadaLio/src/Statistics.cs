@@ -7,6 +7,10 @@ namespace QuadaLio
     /// </summary>
     internal static class Statistics
     {
+        #region DEFINITIONS---------------------------------------------
+        private const double OUTLIER_SIGMAS = 4.5;
+        #endregion
+
         #region FUNCTIONS-----------------------------------------------
         public static double GetAverage(double[] Samples)
         {
@@ -63,15 +67,25 @@ namespace QuadaLio
         }
 
         /// <summary>
-        /// Counts the samples that lie farther than one standard deviation (GetStdDev) from Centre.
+        /// Counts the samples that stand out of the block: farther from Centre than
+        /// OUTLIER_SIGMAS times the block's spread about Centre. Plain noise in a block of 32
+        /// reaches no sample that far (one sigma would flag about a third of every healthy block,
+        /// and stop every run with "Stop on calibration warning"); a spike of ten times the noise
+        /// is counted. The spread is taken about Centre, so a reading that is off the set point
+        /// as a whole has no outliers.
         /// </summary>
         public static int CountOutliersBeyondOneSigma(double Centre, double[] Samples)
         {
-            double dSigma = GetStdDev(Samples);
+            double dSumOfSquares = 0.0;
+            foreach (double dSample in Samples)
+            {
+                dSumOfSquares += (dSample - Centre) * (dSample - Centre);
+            }
+            double dSigma = Math.Sqrt(dSumOfSquares / Samples.Length);
             int nOutliers = 0;
             foreach (double dSample in Samples)
             {
-                if (Math.Abs(dSample - Centre) > dSigma)
+                if (Math.Abs(dSample - Centre) > OUTLIER_SIGMAS * dSigma)
                 {
                     nOutliers++;
                 }
