@@ -38,6 +38,23 @@ namespace QuadaLio.Tests
         }
 
         [Fact]
+        public void EthernetPagePingsTheBoardAndFlushesTheArpCache()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (Bench TheBench = new Bench())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            {
+                ProductionTestForm Form = OpenPage("EthernetTestTabPage");
+
+                Private.Click(Form, "PingPhoenixButton_Click");
+                Private.Click(Form, "FlushArpCacheButton_Click");
+                Assert.DoesNotContain(VoltageSourceTests.OutputLines(Form), l => l.StartsWith("Error submitting"));
+                Assert.Contains(VoltageSourceTests.OutputLines(Form), l => l.StartsWith("ARP cache flushed"));
+                Form.Close();
+            }
+        }
+
+        [Fact]
         public void FpgaPageReadsRevisionRegistersAndSpiChains()
         {
             using (WorkFolder Folder = new WorkFolder())
