@@ -68,69 +68,60 @@ namespace QuadaLio
             MyParent.ReportProgressItem(String.Format("Starting DDR2 memory {0} test at address 0x{1:X} length 0x{2:X} on {3} at {4}",
                                                       strTestName, TestArg.StartAddress, TestArg.Length,
                                                       DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                        "Testing", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                        "Testing", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
 
             if (MyParent.BoardTestInterface.RunDDR2MemoryTest(TestArg.WhichTest, TestArg.StartAddress, TestArg.Length))
             {
                 MyParent.ReportProgressItem(String.Format("DDR2 memory {0} test passed on {1} at {2}",
                                                           strTestName, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                            "Passed", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                            "Passed", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
                 return true;
             }
             MyParent.ReportProgressItem(String.Format("DDR2 memory {0} test failed on {1} at {2} : Error code: {3} Error Data : {4}",
                                                       strTestName, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString(),
                                                       MyParent.BoardTestInterface.LastParseErrorCode, MyParent.BoardTestInterface.LastParseErrorMessage),
-                                        "Failed", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.ERROR, null);
+                                        "Failed", e_OUTPUT_HIGHLIGHT_LEVEL.ERROR);
             return false;
         }
 
         private bool FlashImage(eBACK_GROUND_BOARD_TESTS WhichImage, FLASH_MEMORY_ARGS FlashArgs)
         {
-            bool bRetVal;
             string strImageName;
+            Func<FLASH_MEMORY_ARGS, bool> Flash;
             if (WhichImage == eBACK_GROUND_BOARD_TESTS.FLASH_MAIN_CODE)
             {
                 strImageName = "Main DSP";
+                Flash = MyParent.FlashFileInterface.FlashMainHexFile;
             }
             else if (WhichImage == eBACK_GROUND_BOARD_TESTS.FLASH_ENCODER_CODE)
             {
                 strImageName = "Encoder DSP";
+                Flash = MyParent.FlashFileInterface.FlashEncoderHexFile;
             }
             else
             {
                 strImageName = "FPGA";
+                Flash = MyParent.FlashFileInterface.FlashFpgaLcaFile;
             }
 
             MyParent.ReportProgressItem(String.Format("Flashing {0} image {1} on {2} at {3}",
                                                       strImageName, FlashArgs.FileName,
                                                       DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                        "Flashing", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                        "Flashing", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
 
-            if (WhichImage == eBACK_GROUND_BOARD_TESTS.FLASH_MAIN_CODE)
-            {
-                bRetVal = MyParent.FlashFileInterface.FlashMainHexFile(FlashArgs);
-            }
-            else if (WhichImage == eBACK_GROUND_BOARD_TESTS.FLASH_ENCODER_CODE)
-            {
-                bRetVal = MyParent.FlashFileInterface.FlashEncoderHexFile(FlashArgs);
-            }
-            else
-            {
-                bRetVal = MyParent.FlashFileInterface.FlashFpgaLcaFile(FlashArgs);
-            }
-
+            bool bRetVal = Flash(FlashArgs);
             if (bRetVal)
             {
                 MyParent.ReportProgressItem(String.Format("Flash of {0} image succeeded on {1} at {2}",
                                                           strImageName, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                            "Ready", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                            "Ready", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
             }
             else
             {
                 MyParent.ReportProgressItem(String.Format("Flash of {0} image failed on {1} at {2} : Error code: {3} Error Data : {4}",
                                                           strImageName, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString(),
                                                           MyParent.FlashFileInterface.LastParseErrorCode, MyParent.FlashFileInterface.LastParseErrorMessage),
-                                            "Failed", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.ERROR, null);
+                                            "Failed", e_OUTPUT_HIGHLIGHT_LEVEL.ERROR);
             }
             return bRetVal;
         }
@@ -149,7 +140,7 @@ namespace QuadaLio
             MyParent.ReportProgressItem(String.Format("Continuous read of Channel {0} ADC values at {1} Hz started on {2} at {3}",
                                                       AdcArgs.Channel + 1, AdcArgs.UpdataRateHz,
                                                       DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                        "Sampling", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                        "Sampling", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
 
             while (!Worker.CancellationPending)
             {
@@ -158,7 +149,7 @@ namespace QuadaLio
                     MyParent.ReportProgressItem(String.Format("Read of Channel {0} ADC value failed on {1} at {2} : Error code: {3} Error Data : {4}",
                                                               AdcArgs.Channel + 1, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString(),
                                                               MyParent.BoardTestInterface.LastParseErrorCode, MyParent.BoardTestInterface.LastParseErrorMessage),
-                                                "Failed", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.ERROR, null);
+                                                "Failed", e_OUTPUT_HIGHLIGHT_LEVEL.ERROR);
                     Results.bError = true;
                     return Results;
                 }
@@ -174,7 +165,7 @@ namespace QuadaLio
             Results.bCancelled = true;
             MyParent.ReportProgressItem(String.Format("Continuous read of Channel {0} ADC values stopped on {1} at {2}",
                                                       AdcArgs.Channel + 1, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()),
-                                        "Ready", String.Empty, String.Empty, String.Empty, -1, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL, null);
+                                        "Ready", e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
             return Results;
         }
         #endregion

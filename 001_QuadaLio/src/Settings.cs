@@ -75,18 +75,41 @@ namespace QuadaLio
 			}
 		}
 
-		public class CALIBRATIONEQUIPMENTDataTable : DataTable
+		/// <summary>
+		/// A settings table whose rows are of the typed row class TRow.
+		/// </summary>
+		public class SettingsTable<TRow> : DataTable where TRow : DataRow
 		{
-			public CALIBRATIONEQUIPMENTDataTable() : base("CALIBRATIONEQUIPMENT")
+			private Func<DataRowBuilder, TRow> m_NewRow;
+
+			protected SettingsTable(string strName, Func<DataRowBuilder, TRow> NewRow) : base(strName)
 			{
+				m_NewRow = NewRow;
 			}
 
-			public CALIBRATIONEQUIPMENTRow this[int index]
+			public TRow this[int index]
 			{
 				get
 				{
-					return (CALIBRATIONEQUIPMENTRow)Rows[index];
+					return (TRow)Rows[index];
 				}
+			}
+
+			protected override Type GetRowType()
+			{
+				return typeof(TRow);
+			}
+
+			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
+			{
+				return m_NewRow(Builder);
+			}
+		}
+
+		public class CALIBRATIONEQUIPMENTDataTable : SettingsTable<CALIBRATIONEQUIPMENTRow>
+		{
+			public CALIBRATIONEQUIPMENTDataTable() : base("CALIBRATIONEQUIPMENT", Builder => new CALIBRATIONEQUIPMENTRow(Builder))
+			{
 			}
 
 			public CALIBRATIONEQUIPMENTRow NewCALIBRATIONEQUIPMENTRow()
@@ -97,16 +120,6 @@ namespace QuadaLio
 			public void AddCALIBRATIONEQUIPMENTRow(CALIBRATIONEQUIPMENTRow Row)
 			{
 				Rows.Add(Row);
-			}
-
-			protected override Type GetRowType()
-			{
-				return typeof(CALIBRATIONEQUIPMENTRow);
-			}
-
-			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
-			{
-				return new CALIBRATIONEQUIPMENTRow(Builder);
 			}
 		}
 
@@ -315,18 +328,10 @@ namespace QuadaLio
 			}
 		}
 
-		public class ETHERNETDataTable : DataTable
+		public class ETHERNETDataTable : SettingsTable<ETHERNETRow>
 		{
-			public ETHERNETDataTable() : base("ETHERNET")
+			public ETHERNETDataTable() : base("ETHERNET", Builder => new ETHERNETRow(Builder))
 			{
-			}
-
-			public ETHERNETRow this[int index]
-			{
-				get
-				{
-					return (ETHERNETRow)Rows[index];
-				}
 			}
 
 			public ETHERNETRow NewETHERNETRow()
@@ -337,16 +342,6 @@ namespace QuadaLio
 			public void AddETHERNETRow(ETHERNETRow Row)
 			{
 				Rows.Add(Row);
-			}
-
-			protected override Type GetRowType()
-			{
-				return typeof(ETHERNETRow);
-			}
-
-			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
-			{
-				return new ETHERNETRow(Builder);
 			}
 		}
 
@@ -429,18 +424,10 @@ namespace QuadaLio
 			}
 		}
 
-		public class LOGDataTable : DataTable
+		public class LOGDataTable : SettingsTable<LOGRow>
 		{
-			public LOGDataTable() : base("LOG")
+			public LOGDataTable() : base("LOG", Builder => new LOGRow(Builder))
 			{
-			}
-
-			public LOGRow this[int index]
-			{
-				get
-				{
-					return (LOGRow)Rows[index];
-				}
 			}
 
 			public LOGRow NewLOGRow()
@@ -451,16 +438,6 @@ namespace QuadaLio
 			public void AddLOGRow(LOGRow Row)
 			{
 				Rows.Add(Row);
-			}
-
-			protected override Type GetRowType()
-			{
-				return typeof(LOGRow);
-			}
-
-			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
-			{
-				return new LOGRow(Builder);
 			}
 		}
 
@@ -525,18 +502,10 @@ namespace QuadaLio
 			}
 		}
 
-		public class ALLACCESSKEYDataTable : DataTable
+		public class ALLACCESSKEYDataTable : SettingsTable<ALLACCESSKEYRow>
 		{
-			public ALLACCESSKEYDataTable() : base("ALLACCESSKEY")
+			public ALLACCESSKEYDataTable() : base("ALLACCESSKEY", Builder => new ALLACCESSKEYRow(Builder))
 			{
-			}
-
-			public ALLACCESSKEYRow this[int index]
-			{
-				get
-				{
-					return (ALLACCESSKEYRow)Rows[index];
-				}
 			}
 
 			public ALLACCESSKEYRow NewALLACCESSKEYRow()
@@ -547,16 +516,6 @@ namespace QuadaLio
 			public void AddALLACCESSKEYRow(ALLACCESSKEYRow Row)
 			{
 				Rows.Add(Row);
-			}
-
-			protected override Type GetRowType()
-			{
-				return typeof(ALLACCESSKEYRow);
-			}
-
-			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
-			{
-				return new ALLACCESSKEYRow(Builder);
 			}
 		}
 
@@ -603,18 +562,10 @@ namespace QuadaLio
 			}
 		}
 
-		public class DEBUGDataTable : DataTable
+		public class DEBUGDataTable : SettingsTable<DEBUGRow>
 		{
-			public DEBUGDataTable() : base("DEBUG")
+			public DEBUGDataTable() : base("DEBUG", Builder => new DEBUGRow(Builder))
 			{
-			}
-
-			public DEBUGRow this[int index]
-			{
-				get
-				{
-					return (DEBUGRow)Rows[index];
-				}
 			}
 
 			public DEBUGRow NewDEBUGRow()
@@ -625,16 +576,6 @@ namespace QuadaLio
 			public void AddDEBUGRow(DEBUGRow Row)
 			{
 				Rows.Add(Row);
-			}
-
-			protected override Type GetRowType()
-			{
-				return typeof(DEBUGRow);
-			}
-
-			protected override DataRow NewRowFromBuilder(DataRowBuilder Builder)
-			{
-				return new DEBUGRow(Builder);
 			}
 		}
 
