@@ -319,7 +319,8 @@ namespace QuadaLio
 				// On pass
 				CalibrationVerifiedForm VerifiedDlg = new CalibrationVerifiedForm();
 
-				VerifiedDlg.ShowDialog(MyParent);
+				// Shown on the form's UI thread: window work from this worker thread is not safe.
+				MyParent.Invoke(new MethodInvoker(delegate { VerifiedDlg.ShowDialog(MyParent); }));
 
 				// Any answer other than Yes skips the sign-off and the update, but the method
 				// still returns true because the sweep passed.
