@@ -1,10 +1,9 @@
 /*
- * Stand-in for the two Windows profile-string calls Ini.cs imports from KERNEL32.DLL,
- * GetPrivateProfileStringW and WritePrivateProfileStringW, so that the program can read and
- * write its INI files (errors.txt) under Mono on Linux. App.config maps KERNEL32.DLL to this
- * library with a <dllmap>.
+ * Stand-in for the Windows profile-string call that Ini.cs makes through KERNEL32.DLL,
+ * GetPrivateProfileStringW, so that the program can read its INI files (errors.txt) under
+ * Mono on Linux. App.config maps KERNEL32.DLL to this library with a <dllmap>.
  *
- * It reads and writes INI files: "[section]" lines, "key=value" lines, and ';' or '#' comment
+ * It reads INI files: "[section]" lines, "key=value" lines, and ';' or '#' comment
  * lines. Section and key names match without regard to ASCII case; names and values are
  * trimmed. Strings arrive as UTF-16 (16-bit units, not the 32-bit Linux wchar_t) and the file
  * is UTF-8. Paths may use '\' as the separator; it is turned into '/'.
@@ -159,16 +158,6 @@ static char *key_value(char *line, char **value)
     return trim(line);
 }
 
-/* Copies a line read from the file, ending it with a line feed if the file's last line had none. */
-static void put_line(FILE *mem, const char *line)
-{
-    fputs(line, mem);
-    if (line[0] != 0 && line[strlen(line) - 1] != '\n')
-    {
-        fputc('\n', mem);
-    }
-}
-
 int GetPrivateProfileStringW(const uint16_t *lpAppName, const uint16_t *lpKeyName,
                              const uint16_t *lpDefault, uint16_t *lpReturnedString,
                              int nSize, const uint16_t *lpFileName)
@@ -218,81 +207,6 @@ int GetPrivateProfileStringW(const uint16_t *lpAppName, const uint16_t *lpKeyNam
     }
     free(section);
     free(key);
-    free(path);
-    return result;
-}
-
-int WritePrivateProfileStringW(const uint16_t *lpAppName, const uint16_t *lpKeyName,
-                               const uint16_t *lpString, const uint16_t *lpFileName)
-{
-    char *section = from_utf16(lpAppName);
-    char *key = from_utf16(lpKeyName);
-    char *value = from_utf16(lpString);
-    char *path = file_path(lpFileName);
-    char *out = NULL;
-    size_t out_len = 0;
-    FILE *mem = open_memstream(&out, &out_len);
-    int in_section = 0;
-    int written = 0;
-    int result = 0;
-
-    FILE *f = fopen(path, "r");
-    if (f != NULL)
-    {
-        char *line = NULL;
-        size_t cap = 0;
-        while (getline(&line, &cap, f) != -1)
-        {
-            char *copy = strdup(line);
-            char *text = trim(copy);
-            char *name = section_name(text);
-            char *old_value;
-            if (name != NULL)
-            {
-                if (in_section && !written)
-                {
-                    /* the key was not in its section: add it at the section's end */
-                    fprintf(mem, "%s=%s\n", key, value);
-                    written = 1;
-                }
-                in_section = (strcasecmp(name, section) == 0);
-                put_line(mem, line);
-            }
-            else if (in_section && !written && (name = key_value(text, &old_value)) != NULL &&
-                     strcasecmp(name, key) == 0)
-            {
-                fprintf(mem, "%s=%s\n", key, value);
-                written = 1;
-            }
-            else
-            {
-                put_line(mem, line);
-            }
-            free(copy);
-        }
-        free(line);
-        fclose(f);
-    }
-    if (!written)
-    {
-        if (!in_section)
-        {
-            fprintf(mem, "[%s]\n", section);
-        }
-        fprintf(mem, "%s=%s\n", key, value);
-    }
-    fclose(mem);
-
-    f = fopen(path, "w");
-    if (f != NULL)
-    {
-        result = (fwrite(out, 1, out_len, f) == out_len);
-        result = (fclose(f) == 0) && result;
-    }
-    free(out);
-    free(section);
-    free(key);
-    free(value);
     free(path);
     return result;
 }

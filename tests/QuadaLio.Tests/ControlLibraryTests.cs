@@ -1,4 +1,3 @@
-using MACAddressControlLib;
 using ProductionTestControlsLib;
 using Xunit;
 
@@ -57,23 +56,6 @@ namespace QuadaLio.Tests
             Assert.Equal(new[] { true, true, true, true }, Channels.ChannelsChecked);
             Channels.AllChecked = false;
             Assert.Equal(new[] { false, false, false, false }, Channels.ChannelsChecked);
-        }
-
-        [Fact]
-        public void MacAddressControlSetsBytesAndFormatsThem()
-        {
-            MACAddressControl Mac = new MACAddressControl();
-            int iChanges = 0;
-
-            Mac.TextChanged += (s, e) => iChanges++;
-            Mac.OUIBytes = new byte[] { 0, 0x09, 0x1F };
-            Mac.NICSpecificBytes = new byte[] { 0xAB, 0x01, 0xFE };
-            Assert.Equal("00-09-1F-AB-01-FE", Mac.MACAddressFormated);
-            Assert.Equal(new byte[] { 0, 0x09, 0x1F, 0xAB, 0x01, 0xFE }, Mac.MACAddressBytes);
-            Assert.True(iChanges > 0);
-
-            Mac.MACAddressBytes = new byte[] { 1, 2, 3, 4, 5, 6 };
-            Assert.Equal("01-02-03-04-05-06", Mac.MACAddressFormated);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using ProductionTestControlsLib;
 using Xunit;
 
 namespace QuadaLio.Tests
@@ -62,20 +63,36 @@ namespace QuadaLio.Tests
         }
 
         [Fact]
-        public void ZeroReportsItAndReadPrintsBothRegisterBlocks()
+        public void ZeroClearsTheEdgeCountsThatReadPrints()
         {
             using (WorkFolder Folder = new WorkFolder())
             using (Bench TheBench = new Bench())
             using (DialogAnswerer Answerer = new DialogAnswerer())
             {
                 ProductionTestForm Form = EnterDigitalTab();
+                IOTest.CTestDigitalThreshlods Thresholds = new IOTest.CTestDigitalThreshlods(Private.Get<PhoenixTestControl>(Form, "phxTestDigitalThresholds"), Form.VoltageSourceInterface, Form.PhoenixDevice, Form);
+                string strStatus = String.Empty;
 
+                // The thresholds test up to its first mode switches every input on and off once.
+                for (int i = 0; i < 4; i++)
+                {
+                    Thresholds.DoWork(ref strStatus);
+                }
+                Private.Click(Form, "ReadDigCalButton_Click");
+                Assert.Equal(Registers("  01"), VoltageSourceTests.OutputLines(Form).Last());
                 Private.Click(Form, "ZeroDigCalButton_Click");
                 Private.Click(Form, "ReadDigCalButton_Click");
                 string[] Lines = VoltageSourceTests.OutputLines(Form);
                 Assert.Equal("DICR: Zero", Lines[Lines.Length - 2]);
-                Assert.Equal("DIREG: DIRECR[" + String.Concat(Enumerable.Repeat("  00", 8)) + " ] DIFECR[" + String.Concat(Enumerable.Repeat("  00", 8)) + " ]", Lines.Last());
+                Assert.Equal(Registers("  00"), Lines.Last());
             }
+        }
+
+        private static string Registers(string strCount)
+        {
+            string strBlock = String.Concat(Enumerable.Repeat(strCount, 8));
+
+            return "DIREG: DIRECR[" + strBlock + " ] DIFECR[" + strBlock + " ]";
         }
 
         private static ProductionTestForm EnterDigitalTab()
