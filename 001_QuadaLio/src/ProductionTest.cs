@@ -240,19 +240,34 @@ namespace QuadaLio
             m_Device.Disconnect();
         }
 
+        /// <summary>
+        /// Pings the address and puts the answer, or its absence, in the output. Returns false
+        /// only when the request could not be sent.
+        /// </summary>
         public bool PingPhoenixDevice(string ipAddress)
         {
+            PingReply Reply;
             try
             {
                 using (Ping Pinger = new Ping())
                 {
-                    return Pinger.Send(ipAddress, PING_TIMEOUT_MS).Status == IPStatus.Success;
+                    Reply = Pinger.Send(ipAddress, PING_TIMEOUT_MS);
                 }
             }
             catch (Exception)
             {
                 return false;
             }
+
+            if (Reply.Status == IPStatus.Success)
+            {
+                MyParent.ReportProgressItem(String.Format("Reply from {0}: time={1}ms", ipAddress, Reply.RoundtripTime), String.Empty, e_OUTPUT_HIGHLIGHT_LEVEL.INFORMATIONAL);
+            }
+            else
+            {
+                MyParent.ReportProgressItem(String.Format("No reply from {0}: {1}", ipAddress, Reply.Status), String.Empty, e_OUTPUT_HIGHLIGHT_LEVEL.ERROR);
+            }
+            return true;
         }
 
         /// <summary>

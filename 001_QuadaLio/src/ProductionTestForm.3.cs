@@ -208,7 +208,7 @@ namespace QuadaLio
                 result = MessageBox.Show(this, "Verification file saved, would you like to view the file?", "View Verification File", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result == DialogResult.Yes)
                 {
-                    Process.Start(m_strVerificationFile);
+                    PhoenixTestControl.OpenWithDesktop(m_strVerificationFile, null);
                 }
             }
         }
@@ -387,7 +387,7 @@ namespace QuadaLio
                 DirectoryInfo info = new DirectoryInfo(string.Format("{0}\\{1}", TheConfigurationSettings.LogFileDirectory, strTestFileFolder));
                 if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
                 {
-                    Process.Start("explorer", info.FullName);
+                    PhoenixTestControl.OpenWithDesktop(info.FullName, "explorer");
                     return;
                 }
                 else

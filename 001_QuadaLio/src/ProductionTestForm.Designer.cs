@@ -3083,8 +3083,7 @@ namespace QuadaLio
             {
                 if (filename.Contains("00-09-1F"))
                 {
-                    int macStart = filename.LastIndexOf("\\")+1;
-                    string strMac = filename.Substring(macStart);
+                    string strMac = Path.GetFileName(filename);
                     string[] MACValues = strMac.Split('-');
                     byte[]MACAddressValue = new byte[6];
                     int index = 0;
@@ -3113,7 +3112,7 @@ namespace QuadaLio
                     sw.WriteLine("{0}\t{1}",index,mac.Text);
                 }
                 sw.Close();
-                System.Diagnostics.Process.Start("macaddr.txt");
+                ProductionTestControlsLib.PhoenixTestControl.OpenWithDesktop("macaddr.txt", null);
 
             }
             catch (System.Exception )

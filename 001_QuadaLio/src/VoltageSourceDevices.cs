@@ -102,10 +102,22 @@ namespace QuadaLio
             return bRetVal;
         }
 
+        /// <summary>
+        /// True when the command asks for a reply: in the HP 3245A and ADR6161 dialects a query
+        /// ends in '?'.
+        /// </summary>
+        protected virtual bool IsQuery(string strCommand)
+        {
+            return strCommand.TrimEnd().EndsWith("?");
+        }
+
+        /// <summary>
+        /// The reply is read only after a query; a plain command succeeds once it is written.
+        /// </summary>
         public bool WriteCommand(string strCommand, out string strResponse)
         {
             strResponse = String.Empty;
-            return WriteCommand(strCommand) && TheTransport.Read(out strResponse);
+            return WriteCommand(strCommand) && (!IsQuery(strCommand) || TheTransport.Read(out strResponse));
         }
 
         public bool WriteCommand(string strCommand)
@@ -161,6 +173,14 @@ namespace QuadaLio
         protected override string DCVoltageCommand(double Voltage)
         {
             return "SOUT " + Number(Voltage, "+0.0###########;-0.0###########");
+        }
+
+        /// <summary>
+        /// Fluke 5440B queries begin with 'G' (GVRS, GVLM, GOUT).
+        /// </summary>
+        protected override bool IsQuery(string strCommand)
+        {
+            return strCommand.TrimStart().StartsWith("G", StringComparison.OrdinalIgnoreCase);
         }
     }
 

@@ -213,9 +213,29 @@ namespace ProductionTestControlsLib
             if ((m_strLogFile != null) && (m_strLogFile.Length > 0))
             {
                 // Opens the file with its associated application.
-                System.Diagnostics.Process.Start(m_strLogFile);                
+                OpenWithDesktop(m_strLogFile, null);
             }
 
+        }
+
+        /// <summary>
+        /// Hands a file or folder to the desktop: on Unix to xdg-open, elsewhere to
+        /// Process.Start, with strWindowsProgram when one is given.
+        /// </summary>
+        public static void OpenWithDesktop(string strPath, string strWindowsProgram)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                System.Diagnostics.Process.Start("xdg-open", String.Format("\"{0}\"", System.IO.Path.GetFullPath(strPath)));
+            }
+            else if (strWindowsProgram != null)
+            {
+                System.Diagnostics.Process.Start(strWindowsProgram, strPath);
+            }
+            else
+            {
+                System.Diagnostics.Process.Start(strPath);
+            }
         }
 
         private void helpToolStripMenuItem_Click(object sender, EventArgs e)

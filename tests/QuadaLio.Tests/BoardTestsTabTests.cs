@@ -49,6 +49,7 @@ namespace QuadaLio.Tests
                 Private.Click(Form, "PingPhoenixButton_Click");
                 Private.Click(Form, "FlushArpCacheButton_Click");
                 Assert.DoesNotContain(VoltageSourceTests.OutputLines(Form), l => l.StartsWith("Error submitting"));
+                Assert.Contains(VoltageSourceTests.OutputLines(Form), l => l.StartsWith("Reply from 127.0.0.1: time="));
                 Assert.Contains(VoltageSourceTests.OutputLines(Form), l => l.StartsWith("ARP cache flushed"));
                 Form.Close();
             }

@@ -84,6 +84,41 @@ namespace QuadaLio.Tests
         }
 
         [Fact]
+        public void CreateMacListRebuildsItFromTheLogFolders()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            {
+                ProductionTestForm Form = new ProductionTestForm();
+
+                Form.Show();
+                Directory.CreateDirectory(Path.Combine(Folder.Path, "Logs", "00-09-1F-00-00-01"));
+                Directory.CreateDirectory(Path.Combine(Folder.Path, "Logs", "00-09-1F-00-00-0A"));
+                Private.Click(Form, "btnCreateBinary_Click");
+                Assert.Contains("Added 2 MAC Entries", Answerer.Texts);
+                Assert.Equal(new[] { "00-09-1F-00-00-01", "00-09-1F-00-00-0A" }, Form.m_MACList.Select(m => m.Text).OrderBy(t => t));
+                Assert.True(File.Exists(Path.Combine(Folder.Path, "macaddr.dat")));
+                Form.Close();
+            }
+        }
+
+        [Fact]
+        public void AboutShowsTheProgramNameAndVersion()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            {
+                ProductionTestForm Form = new ProductionTestForm();
+
+                Form.Show();
+                Private.Click(Form, "MenuItemAbout_Click");
+                Assert.Contains("QuadaLio", Answerer.Texts);
+                Assert.Contains("Version " + typeof(ProductionTestForm).Assembly.GetName().Version, Answerer.Texts);
+                Form.Close();
+            }
+        }
+
+        [Fact]
         public void UnitTestFitsEveryLine()
         {
             Assert.False(Calibration.UnitTest());

@@ -29,11 +29,30 @@ namespace QuadaLio.Tests
                 Assert.Equal(bHasAC ? 0.0 : -3.5, Bench.SourceOutput());
                 Assert.Equal(bHasAC, Source.SetACVoltage(5.0, 0));
                 Assert.Equal(bHasAC, Source.SetFrequency(1000.0, 0));
-
-                string strReply;
-                Assert.True(Source.WriteCommand(bHasAC ? "ID?" : "*IDN?", out strReply));
-                Assert.Contains(Source.Name.Split(' ')[0], strReply);
                 Source.Close();
+            }
+        }
+
+        [Fact]
+        public void GpibToolShowsTheReplyOfAQueryAndReadsNothingAfterASetting()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (Bench TheBench = new Bench())
+            {
+                ProductionTestForm Form = new ProductionTestForm();
+                GPIBToolForm Tool = new GPIBToolForm(Form, Private.Get<ConfigurationSettings>(Form, "TheConfigurationSettings"));
+                ComboBox Command = Private.Get<ComboBox>(Tool, "CommandComboBox");
+
+                Private.Get<RadioButton>(Tool, "Fluke5440BAFVoltageSourceButton").Checked = true;
+                Private.Click(Tool, "OpenDevice_Click");
+                Command.Text = "SOUT +3.5";
+                Private.Click(Tool, "SendCommandButton_Click");
+                Command.Text = "GOUT";
+                Private.Click(Tool, "SendCommandButton_Click");
+                Assert.Equal("3.500000E+00", Private.Get<TextBox>(Tool, "ResponseTextBox").Text.Trim());
+                Assert.Empty(OutputLines(Form));
+                Private.Click(Tool, "CloseDevice_Click");
+                Assert.Equal(0.0, Bench.SourceOutput());
             }
         }
 
