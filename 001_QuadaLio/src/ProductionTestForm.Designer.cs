@@ -1177,7 +1177,6 @@ namespace QuadaLio
             // 
             this.phxTestDigitalThresholds.Location = new System.Drawing.Point(10, 10);
             this.phxTestDigitalThresholds.Name = "phxTestDigitalThresholds";
-            this.phxTestDigitalThresholds.Size = new System.Drawing.Size(394, 82);
             this.phxTestDigitalThresholds.TabIndex = 0;
             this.phxTestDigitalThresholds.Title = "Digital Thresholds";
             // 
@@ -1185,7 +1184,6 @@ namespace QuadaLio
             // 
             this.phxTestDigtalOutputs.Location = new System.Drawing.Point(420, 10);
             this.phxTestDigtalOutputs.Name = "phxTestDigtalOutputs";
-            this.phxTestDigtalOutputs.Size = new System.Drawing.Size(394, 82);
             this.phxTestDigtalOutputs.TabIndex = 1;
             this.phxTestDigtalOutputs.Title = "Digital Outputs";
             // 
@@ -1193,7 +1191,6 @@ namespace QuadaLio
             // 
             this.phxTestAnalogImpedance.Location = new System.Drawing.Point(10, 102);
             this.phxTestAnalogImpedance.Name = "phxTestAnalogImpedance";
-            this.phxTestAnalogImpedance.Size = new System.Drawing.Size(394, 82);
             this.phxTestAnalogImpedance.TabIndex = 2;
             this.phxTestAnalogImpedance.Title = "Analog Impedance";
             // 
@@ -1201,7 +1198,6 @@ namespace QuadaLio
             // 
             this.phxTestAnalogFilters.Location = new System.Drawing.Point(420, 102);
             this.phxTestAnalogFilters.Name = "phxTestAnalogFilters";
-            this.phxTestAnalogFilters.Size = new System.Drawing.Size(394, 82);
             this.phxTestAnalogFilters.TabIndex = 3;
             this.phxTestAnalogFilters.Title = "Analog Filters";
             // 
@@ -1209,7 +1205,6 @@ namespace QuadaLio
             // 
             this.phxTestAnalogOffsets.Location = new System.Drawing.Point(10, 194);
             this.phxTestAnalogOffsets.Name = "phxTestAnalogOffsets";
-            this.phxTestAnalogOffsets.Size = new System.Drawing.Size(394, 82);
             this.phxTestAnalogOffsets.TabIndex = 4;
             this.phxTestAnalogOffsets.Title = "Analog Offsets";
             // 
@@ -1217,7 +1212,6 @@ namespace QuadaLio
             // 
             this.phxTestAnalogNoise.Location = new System.Drawing.Point(420, 194);
             this.phxTestAnalogNoise.Name = "phxTestAnalogNoise";
-            this.phxTestAnalogNoise.Size = new System.Drawing.Size(394, 82);
             this.phxTestAnalogNoise.TabIndex = 5;
             this.phxTestAnalogNoise.Title = "Analog Noise";
             // 
@@ -1225,7 +1219,6 @@ namespace QuadaLio
             // 
             this.phxTestDebug.Location = new System.Drawing.Point(10, 286);
             this.phxTestDebug.Name = "phxTestDebug";
-            this.phxTestDebug.Size = new System.Drawing.Size(394, 82);
             this.phxTestDebug.TabIndex = 6;
             this.phxTestDebug.Title = "Debug";
             this.phxTestDebug.Visible = false;

@@ -33,7 +33,9 @@ namespace QuadaLio.Tests
             using (Bench TheBench = new Bench(strBench))
             {
                 PhoenixTestControl Panel = Private.Get<PhoenixTestControl>(ConnectedForm(), strPanel);
+                ToolStripSplitButton LogButton = Private.Get<ToolStripSplitButton>(Panel, "tssbCmd");
 
+                Assert.True(Panel.ClientRectangle.Contains(Panel.RectangleToClient(LogButton.Owner.RectangleToScreen(LogButton.Bounds))));
                 Assert.StartsWith(strStatus, Run(Panel));
                 string strLog = File.ReadAllText(Private.Get<string>(Panel, "m_strLogFile"));
                 Assert.Contains("Board MAC Address 00-09-1F-00-00-01", strLog);
