@@ -65,8 +65,8 @@ namespace QuadaLio
         }
 
         /// <summary>
-        /// Like SafeMessageBox, it marshals the modal dialog to the UI thread; the caller reads
-        /// frm.DialogResult afterwards.
+        /// Like SafeMessageBox, it marshals the modal dialog to the UI thread and disposes it there
+        /// once closed; the caller reads frm.DialogResult afterwards.
         /// </summary>
         private DialogResult SafeShowDialog(Form frm)
         {
@@ -74,12 +74,18 @@ namespace QuadaLio
             {
                 return (DialogResult)MyParent.Invoke(new Func<DialogResult>(() =>
                 {
-                    return frm.ShowDialog(MyParent);
+                    using (frm)
+                    {
+                        return frm.ShowDialog(MyParent);
+                    }
                 }));
             }
             else
             {
-                return (DialogResult)frm.ShowDialog(MyParent);
+                using (frm)
+                {
+                    return (DialogResult)frm.ShowDialog(MyParent);
+                }
             }
         }
 
@@ -899,7 +905,8 @@ namespace QuadaLio
 
             /* start with the zero DAC all the way high to see if we hit the top rail. */
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, (float)65535);
-            ReadADCSamples(channel, out ofsetmax);
+            if (!ReadADCSamples(channel, out ofsetmax))
+                return false;
             maxOffsetVoltage = Statistics.GetAverage(ofsetmax);
             // dMaxOffsetVoltage and dMinOffsetVoltage are fields, so the result survives for
             // RunFalcon's check that each rail is within MAX_OFFSET_VOLTAGE of plus or minus FS.
@@ -907,11 +914,13 @@ namespace QuadaLio
 
             /* now check to see whether we hit the bottom rail in the other direction */
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, (float)0x8000);
-            ReadADCSamples(channel, out ofsetmid);
+            if (!ReadADCSamples(channel, out ofsetmid))
+                return false;
             double middleOffsetVoltage = Statistics.GetAverage(ofsetmid);
 
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, (float)0);
-            ReadADCSamples(channel, out ofsetmin);
+            if (!ReadADCSamples(channel, out ofsetmin))
+                return false;
             double zeroOffsetVoltage = Statistics.GetAverage(ofsetmin);
             minOffsetVoltage = zeroOffsetVoltage;
             dMinOffsetVoltage = minOffsetVoltage;
@@ -951,7 +960,8 @@ namespace QuadaLio
                     // pause before reading.
                     if (testbit < 0x100)
                         Thread.Sleep(500);
-                    ReadADCSamples(channel, out ofsetval);
+                    if (!ReadADCSamples(channel, out ofsetval))
+                        return false;
                     offsetdacval = Statistics.GetAverage(ofsetval);
 
                     Console.WriteLine("Zero DAC={0:X}, {1}", dacVal, offsetdacval);
@@ -982,7 +992,8 @@ namespace QuadaLio
 
             /* now select the best fit dac value remembered */
             Cal.WriteCalibrationCoefficients(channel, fsr, (float)1, bestDAC);
-            ReadADCSamples(channel, out ofsetval);
+            if (!ReadADCSamples(channel, out ofsetval))
+                return false;
             offsetdacval = Statistics.GetAverage(ofsetval);
 
             /* Now we are ready to calculate the multiplier to null the gain */
@@ -992,15 +1003,16 @@ namespace QuadaLio
             
             Thread.Sleep(10);
 
-            ReadADCSamples(channel, out ofsetval);
+            if (!ReadADCSamples(channel, out ofsetval))
+                return false;
             gainval = Statistics.GetAverage(ofsetval);
 
             // Gain is the requested over the measured voltage: an 8 V request read as 7.9 V gives
             // about 1.01266. A zero reading gives an infinite gain.
             double Gain = span / gainval;
 
-            // The gain is written with dacVal, the last search state, alongside it.
-            Cal.WriteCalibrationCoefficients(channel, FullScaleVoltages[range], (float)Gain, dacVal);
+            // The gain is written with bestDAC, the best zero code remembered, alongside it.
+            Cal.WriteCalibrationCoefficients(channel, FullScaleVoltages[range], (float)Gain, bestDAC);
 
 
             Console.WriteLine("Offset voltages chan={0} range={1} max={2} min={3} mid={4} dac={5:X} dacv={6}",
@@ -1031,13 +1043,15 @@ namespace QuadaLio
             /* start with the zero DAC all the way high to see if we hit the top rail. */
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, (float)65535);
             Thread.Sleep(10);
-            ReadADCSamples(channel, out ofsetmax);
+            if (!ReadADCSamples(channel, out ofsetmax))
+                return false;
             dMaxOffsetVoltage = Statistics.GetAverage(ofsetmax);
 
             /* now check to see whether we hit the bottom rail in the other direction */
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, (float)0);
             Thread.Sleep(10);
-            ReadADCSamples(channel, out ofsetmin);
+            if (!ReadADCSamples(channel, out ofsetmin))
+                return false;
             dMinOffsetVoltage = Statistics.GetAverage(ofsetmin);
 
             /* begin the binary search for zero.  This is a median fit binary search */
@@ -1062,7 +1076,8 @@ namespace QuadaLio
                     Cal.WriteCalibrationCoefficients(channel, fsr, fGain, zeroDAC);
                     if (testbit < 0x100)
                         Thread.Sleep(1);
-                    ReadADCSamples(channel, out ofsetmid);
+                    if (!ReadADCSamples(channel, out ofsetmid))
+                        return false;
                     double offsetmid = Statistics.GetAverage(ofsetmid);
 
                     Console.WriteLine("Zero DAC={0:X}, {1}", zeroDAC, offsetmid);
@@ -1094,7 +1109,8 @@ namespace QuadaLio
             /* now select the best fit dac value remembered */
             int savedZeroDAC = bestDAC;
             Cal.WriteCalibrationCoefficients(channel, fsr, fGain, bestDAC);
-            ReadADCSamples(channel, out ofsetmid);
+            if (!ReadADCSamples(channel, out ofsetmid))
+                return false;
             double offsetdacval = Statistics.GetAverage(ofsetmid);
 
 
@@ -1103,8 +1119,8 @@ namespace QuadaLio
             /* now measure the output of the board for a set span long enough to allow the filters to settle */          
 
             zeroDAC = 0x8000;
-            // bestOfset is reused in the gain search as the best reading. 100 ensures the first
-            // reading is taken, since |reading - span| starts below it.
+            // bestOfset is reused in the gain search as the best distance from the span. 100
+            // ensures the first reading is taken, since |reading - span| starts below it.
             bestOfset = (double)100;
             bestDAC = 0x8000;
             int gainbit = 0x8000;
@@ -1126,7 +1142,8 @@ namespace QuadaLio
                 Cal.WriteCalibrationCoefficients(channel, fsr, zeroDAC, savedZeroDAC);
                 if (gainbit < 0x100)
                     Thread.Sleep(250);
-                ReadADCSamples(channel, out ofsetmid);
+                if (!ReadADCSamples(channel, out ofsetmid))
+                    return false;
                 double gainval = Statistics.GetAverage(ofsetmid);
 
                 Console.WriteLine("Gain DAC={0}, {1}", zeroDAC, gainval);
@@ -1134,7 +1151,7 @@ namespace QuadaLio
                 /* Find the result closest to the desired span */
                 if (fabs(gainval - span) < fabs(bestOfset))
                 {
-                    bestOfset = gainval;
+                    bestOfset = gainval - span;
                     bestDAC = zeroDAC;
                 }
 
@@ -1154,7 +1171,8 @@ namespace QuadaLio
             Cal.WriteCalibrationCoefficients(channel, fsr, bestDAC, savedZeroDAC);
 
             /* finished with gain, the zero and the gain calibration values are done */
-            ReadADCSamples(channel, out ofsetmid);
+            if (!ReadADCSamples(channel, out ofsetmid))
+                return false;
             double gain = Statistics.GetAverage(ofsetmid);
 
 
@@ -1178,7 +1196,8 @@ namespace QuadaLio
             /* Start by zeroing the board */
 
             /* read the current offset with the existing calibration constants! */
-            ReadADCSamples(channel, out ofset);
+            if (!ReadADCSamples(channel, out ofset))
+                return false;
             // The cast truncates toward zero: an adjustment of 32.9 counts becomes 32.
             int newOffsetBits = (int)GetFalconOffsetAdjustment(Statistics.GetAverage(ofset), gain);
 
@@ -1196,7 +1215,8 @@ namespace QuadaLio
 
             Thread.Sleep(10);
 
-            ReadADCSamples(channel, out ofset);
+            if (!ReadADCSamples(channel, out ofset))
+                return false;
             double MeasuredFSR = Statistics.GetAverage(ofset);
             // Under half the expected span is taken as a missing or misconfigured input: on the 10
             // V range, a reading under 4 V for an 8 V request.
@@ -1910,10 +1930,9 @@ namespace QuadaLio
                                 if (!UpdateCalCoeff(j, i, ref coefficients, ref calSamples))
                                     return false;
                             }
-                            // Inside this loop k is always below 3, so lastIter is true only in
-                            // verify-only runs. Out-of-range points on earlier rounds are
-                            // therefore logged at normal level.
-                            bool lastIter = ((k < 3) && (Args.bVerifyOnly == false )) ? false : true;
+                            // lastIter is true on the third round and in verify-only runs. Out-of-range
+                            // points on earlier rounds are therefore logged at normal level.
+                            bool lastIter = ((k < 2) && (Args.bVerifyOnly == false )) ? false : true;
 
                             if (Args.bCheckLinearization)
                             {
@@ -1937,6 +1956,7 @@ namespace QuadaLio
                                 {
                                     UpdateProgress(string.Format("Output voltage verification of Channel {0} Range {1} out of range... maximum iterations exceeded. Calibration has failed!!!", j + 1,
                                         FullScaleVoltages[i]), e_OUTPUT_HIGHLIGHT_LEVEL.LevelERROR);
+                                    StandbyHardware();
                                     return false;
                                 }
                                 UpdateProgress(string.Format("Output voltage verification out of range... trying another iteration"), e_OUTPUT_HIGHLIGHT_LEVEL.LevelNORMAL);
@@ -2027,9 +2047,9 @@ namespace QuadaLio
                                     UpdateProgress(string.Format("Error updating calibration changes on {0} at {1} : Error code: {2} Error Data : {3}",
                                         DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString(), MyParent.CalibrationInterface.LastParseErrorCode,
                                         MyParent.CalibrationInterface.LastParseErrorMessage), "Failed", e_OUTPUT_HIGHLIGHT_LEVEL.LevelERROR);
+                                    return false;
                                 }
-                                // True is returned once the sign-off is written, even if
-                                // UpdateCalibrationChanges fails; that failure is only logged.
+                                // True is returned once the sign-off is written and the changes stored.
                                 return true;
                             }
                             else
@@ -2203,10 +2223,10 @@ namespace QuadaLio
             }
 
             eCalType CalType = eCalType.eFalconMain;
-            funcInitChannel initFunction = null;
+            funcInitChannel initFunction = ZeroFalconChannel;
 
             // Board types 10, 20 and 30 choose the set-point variant and the zeroing routine. Any
-            // other value leaves the type as eFalconMain with no zeroing routine.
+            // other value keeps eFalconMain with its zeroing routine.
             switch (Args.uiBoardType)
             {
                 case 10:
@@ -2520,6 +2540,7 @@ namespace QuadaLio
                                     pVerifyResults.TargetVolts, pVerifyResults.ActualVolts, coefficients[j, i, 0], coefficients[j, i, 1]), e_OUTPUT_HIGHLIGHT_LEVEL.LevelNORMAL);
                                 if (Args.bStopOnError)
                                 {
+                                    StandbyHardware();
                                     return false;
                                 }
                                 bVerifyError = true;
@@ -2598,6 +2619,7 @@ namespace QuadaLio
                                     UpdateProgress(string.Format("Error updating calibration changes on {0} at {1} : Error code: {2} Error Data : {3}",
                                         DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString(), MyParent.CalibrationInterface.LastParseErrorCode,
                                         MyParent.CalibrationInterface.LastParseErrorMessage), "Failed", e_OUTPUT_HIGHLIGHT_LEVEL.LevelERROR);
+                                    return false;
                                 }
                                 return true;
                             }

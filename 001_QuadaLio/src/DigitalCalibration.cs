@@ -319,8 +319,9 @@ namespace QuadaLio
 				// On pass
 				CalibrationVerifiedForm VerifiedDlg = new CalibrationVerifiedForm();
 
-				// Shown on the form's UI thread: window work from this worker thread is not safe.
-				MyParent.Invoke(new MethodInvoker(delegate { VerifiedDlg.ShowDialog(MyParent); }));
+				// Shown, and disposed once closed, on the form's UI thread: window work from this
+				// worker thread is not safe. The answers stay readable after disposal.
+				MyParent.Invoke(new MethodInvoker(delegate { using (VerifiedDlg) VerifiedDlg.ShowDialog(MyParent); }));
 
 				// Any answer other than Yes skips the sign-off and the update, but the method
 				// still returns true because the sweep passed.
@@ -328,8 +329,8 @@ namespace QuadaLio
 				{
 					CALIBRATION_INFO_DATA InfoHeader = VerifiedDlg.CalibrationInfoData;
 
-					// The sign-off has to succeed before the changes are stored; if it fails,
-					// nothing is updated and the method returns false.
+					// The sign-off has to succeed before the changes are stored; if it or the
+					// update fails, the method returns false.
 					if(MyParent.DigitalCalInterface.WriteDigCalibrationSignoff(InfoHeader))
 					{
 						UpdateProgress(String.Format("Writing calibration signoff on {0} by {1}",
@@ -346,14 +347,13 @@ namespace QuadaLio
 						}
 						else
 						{
-							// A failed update is reported, but the method still returns true after
-							// the message.
 							UpdateProgress(String.Format("Error updating calibration changes on {0} at {1} : Error code: {2} Error Data : {3}",
 								System.DateTime.Now.ToLongDateString(),
 								System.DateTime.Now.ToLongTimeString(),
 								MyParent.CalibrationInterface.LastParseErrorCode,
 								MyParent.CalibrationInterface.LastParseErrorMessage),
 								"Failed", ProductionTestControlsLib.e_OUTPUT_HIGHLIGHT_LEVEL.HIGHLIGHT_ERROR);
+							return false;
 						}
 										
 					}

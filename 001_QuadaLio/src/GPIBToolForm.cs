@@ -371,17 +371,19 @@ namespace QuadaLio
             else
                 VSModel = eVOLTAGE_SOURCE_MODEL.ADR6161;
 
-            OpenVoltageSource(VSModel);
-            // UpdateButtons runs even when opening failed and the error box was shown, so the
-            // controls switch to the open state regardless of the outcome.
-            UpdateButtons();
+            // The controls switch to the open state only when the source opened.
+            if (OpenVoltageSource(VSModel))
+            {
+                UpdateButtons();
+            }
         }
 
         /// <summary>
         /// Any exception, including a non-numeric board ID or an address outside 0-255, is shown in
-        /// a message box instead of propagating.
+        /// a message box instead of propagating. Returns false, with no source held, when the
+        /// source did not open.
         /// </summary>
-        private void OpenVoltageSource(eVOLTAGE_SOURCE_MODEL VoltageSource)
+        private bool OpenVoltageSource(eVOLTAGE_SOURCE_MODEL VoltageSource)
         {
             try
             {
@@ -416,7 +418,11 @@ namespace QuadaLio
 
                 // Convert.ToByte rejects values above 255; the 0-30 range on the label is not
                 // checked here.
-                InfVoltageSource.Open(Convert.ToInt32(BoardID.Text), Convert.ToByte(PrimaryAddress.Text));
+                if (!InfVoltageSource.Open(Convert.ToInt32(BoardID.Text), Convert.ToByte(PrimaryAddress.Text)))
+                {
+                    InfVoltageSource = null;
+                    return false;
+                }
                 // The source is put into its operational state straight after opening, before any
                 // command is sent.
                 InfVoltageSource.SetCalibratorOperational();
@@ -427,10 +433,13 @@ namespace QuadaLio
                 }
                 // Setting index 0 assumes the selected list is not empty.
                 CommandComboBox.SelectedIndex = 0;
+                return true;
             }
             catch (Exception ex)
             {
+                InfVoltageSource = null;
                 MessageBox.Show(this, ex.Message);
+                return false;
             }
             finally
             {

@@ -334,6 +334,8 @@ namespace QuadaLio
                     // If we are here it could be succeeded
                     if (IsConnectionSuccessful)
                         socket = sock;
+                    else
+                        sock.Close();
                 }
                 else
                 {
@@ -347,6 +349,7 @@ namespace QuadaLio
             catch (Exception ex)
             {
                 UpdateProgress("GPIB-LAN Socket Connect failed: " + ex.Message, e_OUTPUT_HIGHLIGHT_LEVEL.FATAL_ERROR);
+                sock.Close();
             }
             return socket;
         }

@@ -149,9 +149,15 @@ namespace QuadaLio
             FLASH_MEMORY_ARGS flashMemoryArg;
             flashMemoryArg = new FLASH_MEMORY_ARGS();
 
-            OpenFileDialog openDialog = new OpenFileDialog();
+            using OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = "lca";
             openDialog.Filter = "LCA files (*.lca)|*.lca";
+
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
 
             if (openDialog.ShowDialog() == DialogResult.OK)
             {
@@ -268,9 +274,15 @@ namespace QuadaLio
             FLASH_MEMORY_ARGS flashMemoryArg;
             flashMemoryArg = new FLASH_MEMORY_ARGS();
 
-            OpenFileDialog openDialog = new OpenFileDialog();
+            using OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = "hex";
             openDialog.Filter = "Hex files (*.hex)|*.hex";
+
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
 
             if (openDialog.ShowDialog() == DialogResult.OK)
             {
@@ -326,6 +338,12 @@ namespace QuadaLio
             ddr2Args = new DDR2_MEMORY_TEST_ARG();
             ddr2Args.StartAddress = (uint) DDR2MemoryStartAddress.Value;
             ddr2Args.Length = (uint) DDR2MemoryAddressLength.Value;
+
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
             if (MemoryFillTestButton.Checked)
             {
                 ddr2Args.WhichTest = eDDR2_MEMORY_TEST.MEMORY_FILL_TEST;

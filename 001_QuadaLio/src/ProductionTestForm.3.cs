@@ -193,6 +193,11 @@ namespace QuadaLio
 
         public void CloseVerificationFile(bool bFail)
         {
+            // No file was made when it could not be created.
+            if (VerificationFile == null)
+            {
+                return;
+            }
             VerificationFile.WriteLine(string.Format("Notes:"));
             VerificationFile.WriteLine(string.Format("FSE = Full scale error"));
             VerificationFile.WriteLine(string.Format("MaxFSE = Full scale error of measured point with highest percentage for the range"));
@@ -215,8 +220,11 @@ namespace QuadaLio
 
         private void WriteToVerificationFile(string strEntry)
         {
-            VerificationFile.WriteLine(strEntry);
-            VerificationFile.Flush();
+            if (VerificationFile != null)
+            {
+                VerificationFile.WriteLine(strEntry);
+                VerificationFile.Flush();
+            }
         }
 
         public string GetLogHeader()
@@ -475,18 +483,19 @@ namespace QuadaLio
 
         private void RebootButton_Click(object sender, EventArgs e)
         {
+            DialogResult result;
             if (CalibrationBackgroundWorker.IsBusy)
             {
-                MessageBox.Show(this, "A calibration is currently active. Are you sure you want to reboot?", "Are you sure you want to reboot?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                return;
+                result = MessageBox.Show(this, "A calibration is currently active. Are you sure you want to reboot?", "Are you sure you want to reboot?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
             else if (BoardTestBackgroundWorker.IsBusy)
             {
-                MessageBox.Show(this, "A board test is currently active. Are you sure you want to reboot?", "Are you sure you want to reboot?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                return;
+                result = MessageBox.Show(this, "A board test is currently active. Are you sure you want to reboot?", "Are you sure you want to reboot?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             }
-            DialogResult result;
-            result = MessageBox.Show(this, "Confirm you wish to reboot Phoenix", "Reboot Phoenix", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            else
+            {
+                result = MessageBox.Show(this, "Confirm you wish to reboot Phoenix", "Reboot Phoenix", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            }
             if (result == DialogResult.Yes)
             {
                 if (BoardTestInterface.RebootPhoenix())
@@ -811,7 +820,8 @@ namespace QuadaLio
         private void BoardTestBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bool bWasCancelled = false;
-            if (e.Result != null)
+            // Result rethrows when DoWork threw, so it is read only without an error.
+            if (e.Error == null && e.Result != null)
             {
                 BACK_GROUND_BOARD_TEST_RESULTS_ARG bgBoardTestResults = (BACK_GROUND_BOARD_TEST_RESULTS_ARG)e.Result;
                 if (bgBoardTestResults.TheTest == eBACK_GROUND_BOARD_TESTS.FLASH_MAIN_CODE)

@@ -532,7 +532,7 @@ namespace QuadaLio
             uint crc = 0;
             int[] reg1 = new int[8];
             // A positive return means success. The second register block is only read after the
-            // first one is read successfully.
+            // first one is read successfully; either failure is reported.
             if( DigitalCalInterface.DigCalRegister(cmd, (float) 0, ref crc, ref reg1) > 0 )
             {
                 int[] reg2 = new int[8];
@@ -555,6 +555,10 @@ namespace QuadaLio
                     }
                     strOut += " ]";
                     this.ReportProgressItem(strOut, "Reading", e_OUTPUT_HIGHLIGHT_LEVEL.NORMAL);
+                }
+                else
+                {
+                    this.ReportProgressItem(TheProductionTest.LastParseErrorMessage, "Error", e_OUTPUT_HIGHLIGHT_LEVEL.ERROR);
                 }
             }
             else
@@ -633,9 +637,8 @@ namespace QuadaLio
 
         private void CalibrationBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // e.Result is read without looking at e.Error first; if DoWork threw, reading Result
-            // throws instead of returning a value.
-            bool Result = (bool)e.Result;
+            // Result rethrows when DoWork threw, so a run that threw counts as failed.
+            bool Result = (e.Error == null) && (bool)e.Result;
             if (Result == true && this.RebootAfterCalCheckBox.Checked == true)
             {
                 this.ReportProgressItem(String.Format("Phoenix rebooted on {0} at {1}", DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()), "Ready", e_OUTPUT_HIGHLIGHT_LEVEL.NORMAL);
@@ -742,8 +745,8 @@ namespace QuadaLio
             DIGCAL_RUN_ARG Arg = (DIGCAL_RUN_ARG)e.Argument;
             DateTime DateNow = DateTime.Now;
 
-            // Digital compensation passes board type 0 when opening the calibration log. Only the
-            // diagnostic log is closed when the run completes.
+            // Digital compensation passes board type 0 when opening the calibration log. Both logs
+            // are closed when the run completes.
             OpenCalibrationLogFile(TheConfigurationSettings.LogFileDirectory, DateNow, 0);
             OpenDiagnosticLogFile(TheConfigurationSettings.LogFileDirectory, DateNow);
 
@@ -764,8 +767,8 @@ namespace QuadaLio
             this.DigCompGroupBox.Enabled = true;
 
             // The stored compensation info is only refreshed when no reboot follows, because a
-            // rebooting board cannot be read.
-            if ((bool)e.Result == true)
+            // rebooting board cannot be read. Result rethrows when DoWork threw.
+            if (e.Error == null && (bool)e.Result == true)
             {
                 if (this.RebootAfterDigCalCheckBox.Checked == true)
                 {
@@ -780,6 +783,7 @@ namespace QuadaLio
                 }
             }
 
+            this.CloseCalibrationLogFile();
             this.CloseDiagnosticLogFile();
 
             this.AdjustBoardTestTabPage(true, true);         
@@ -891,16 +895,24 @@ namespace QuadaLio
 
             System.Threading.Thread.Sleep(rebootDelayTimePh1);
 
-            Ping pingSender = new Ping();
+            using Ping pingSender = new Ping();
 
             while (tryCount-- > 0)
             {
                 // Ping.Send throws PingException when the host cannot be resolved or the network
-                // is unreachable, rather than returning a failed status.
-                PingReply reply = pingSender.Send(pingIP, 1000);
-                if (reply.Status == IPStatus.Success)
+                // is unreachable, rather than returning a failed status; that try waits and counts
+                // as unanswered.
+                try
                 {
-                    break;
+                    PingReply reply = pingSender.Send(pingIP, 1000);
+                    if (reply.Status == IPStatus.Success)
+                    {
+                        break;
+                    }
+                }
+                catch (PingException)
+                {
+                    System.Threading.Thread.Sleep(1000);
                 }
             }
         }

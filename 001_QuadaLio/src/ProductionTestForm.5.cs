@@ -389,12 +389,19 @@ namespace QuadaLio
         {
             var myFlashMemoryImageArgs = new BACK_GROUND_BOARD_TESTS_RUN_ARG();
             var myFlashMemoryArgs = new FLASH_MEMORY_ARGS();
-            var myFileDialogBox = new OpenFileDialog
+            using var myFileDialogBox = new OpenFileDialog
             {
                 DefaultExt = "hex",
                 Filter = "Hex files (*.hex)|*.hex"
             };
             const string FILE_NAME_ID = "encoder.";
+
+            // RunWorkerAsync throws while the shared worker is busy, for example while continuous
+            // sampling or a cancelled run is still ending, so the click does nothing then.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
 
             if (myFileDialogBox.ShowDialog() == DialogResult.OK)
             {

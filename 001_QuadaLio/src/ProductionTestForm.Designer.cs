@@ -3118,7 +3118,7 @@ namespace QuadaLio
         private void SetBoardInfo_Click(object sender, EventArgs e)
         {
             uint board = System.Convert.ToUInt32(cboBoard.Text);
-            IdentityForm theIdentityForm = new IdentityForm(TheProductionTest, board);
+            using IdentityForm theIdentityForm = new IdentityForm(TheProductionTest, board);
 
 
             BOARD_IDENTITY_EXPANSION_DATA data = new BOARD_IDENTITY_EXPANSION_DATA();

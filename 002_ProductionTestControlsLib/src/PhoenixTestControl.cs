@@ -177,13 +177,14 @@ namespace ProductionTestControlsLib
 
         private void bwTest_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // Start is re-enabled only here, on 0 or less (red text) or on exactly 100.
+            // Start is re-enabled only here, on 0 or less (red text) or on 100 and above, which
+            // also end the worker's loop.
             if (e.ProgressPercentage <= 0)
             {
                 tssStatus.ForeColor = Color.Red;
                 btnStart.Enabled = true;
             }
-            else if (e.ProgressPercentage == 100)
+            else if (e.ProgressPercentage >= 100)
             {
                 btnStart.Enabled = true;
                 tssStatus.Text = m_HelpText;

@@ -32,6 +32,26 @@ namespace QuadaLio.Tests
             Connected.Pump(() => !Worker.IsBusy && Form.Cursor == Cursors.Default, 60000);
         }
 
+        /// <summary>
+        /// Picks the named file in Mono's file dialog, which opens in ~/Desktop, missing here: it
+        /// goes to the file's folder, then picks. Other boxes get No or OK.
+        /// </summary>
+        private static Func<Form, bool> FileChooser(Func<string> Chosen)
+        {
+            int iOpens = 0;
+
+            return f =>
+            {
+                ComboBox FileName = DialogAnswerer.AllControls(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                if (FileName == null)
+                {
+                    return DialogAnswerer.PressButton(f, "No") || DialogAnswerer.PressButton(f, "OK");
+                }
+                FileName.Text = (iOpens++ % 2 == 0) ? Path.GetDirectoryName(Chosen()) : Chosen();
+                return DialogAnswerer.PressButton(f, "Open");
+            };
+        }
+
         private static string Text(ProductionTestForm Form, string strControl)
         {
             return Private.Get<Control>(Form, strControl).Text;
@@ -108,19 +128,8 @@ namespace QuadaLio.Tests
             using (WorkFolder Folder = new WorkFolder())
             using (Bench TheBench = new Bench())
             {
-                // Mono's file dialog opens in ~/Desktop, missing here: go to the folder, then pick.
                 string strChosen = null;
-                int iOpens = 0;
-                Func<Form, bool> ChooseFile = f =>
-                {
-                    ComboBox FileName = DialogAnswerer.AllControls(f).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                    if (FileName == null)
-                    {
-                        return DialogAnswerer.PressButton(f, "No") || DialogAnswerer.PressButton(f, "OK");
-                    }
-                    FileName.Text = (iOpens++ % 2 == 0) ? Path.GetDirectoryName(strChosen) : strChosen;
-                    return DialogAnswerer.PressButton(f, "Open");
-                };
+                Func<Form, bool> ChooseFile = FileChooser(() => strChosen);
                 byte[] Image = Enumerable.Range(0, 2500).Select(i => (byte)(i * 7)).ToArray();
 
                 File.WriteAllBytes(Path.Combine(Folder.Path, "firmware.hex"), Image);
@@ -194,7 +203,7 @@ namespace QuadaLio.Tests
         {
             using (WorkFolder Folder = new WorkFolder())
             using (Bench TheBench = new Bench())
-            using (DialogAnswerer Answerer = new DialogAnswerer())
+            using (DialogAnswerer Answerer = new DialogAnswerer(FileChooser(() => Path.Combine(Folder.Path, "encoder.test.hex"))))
             {
                 ProductionTestForm Form = OpenPage("DACADCTestTabPage");
                 ProductionTest Test = Connected.Test(Form);
@@ -215,6 +224,9 @@ namespace QuadaLio.Tests
                 Private.Get<ComboBox>(Form, "ContinuousAdcSampleUpdateRateComboBox").SelectedIndex = 4;
                 Private.Click(Form, "ContinuousReadAdcSampleButton_Click");
                 Assert.Equal("Stop Continuous", Continuous.Text);
+                // Flashing the encoder has to wait for the shared worker.
+                File.WriteAllBytes(Path.Combine(Folder.Path, "encoder.test.hex"), new byte[16]);
+                Private.Click(Form, "FlashEncoderDSPButton_Click");
                 Assert.True(Test.VoltageSourceInterface.SetDCVoltage(-1.25, 0));
                 Connected.Pump(() => Math.Abs(Sample() + 1.25) < 0.01);
                 Private.Click(Form, "ContinuousReadAdcSampleButton_Click");

@@ -78,6 +78,69 @@ namespace QuadaLio.Tests
             }
         }
 
+        [Theory]
+        [InlineData("--board falcon --noise 0.01 --fault offset:0=-0.0001220703125", 1, eCAL_RANGE.FIVE, 2, false, 32769f)]
+        [InlineData("--board am2 --noise 0.01 --fault gain:0=0.9999938965216277", 1, eCAL_RANGE.TWO, 1, true, 32768f)]
+        public void ZeroAndGainSearchesKeepTheBestCodeFound(string strBench, int iTarget, eCAL_RANGE Range, int iRange, bool bGain, float fExpected)
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (Bench TheBench = new Bench(strBench))
+            using (DialogAnswerer Answerer = new DialogAnswerer(f => CalRun.Answer(f, "FAL")))
+            {
+                ProductionTestForm Form = CalRun.Connect();
+                float[] Slopes, Offsets;
+
+                // The fault puts the ideal code a fifth of a step from the one expected, while the
+                // successive approximation ends on, or last tries, its neighbour.
+                Assert.True(CalRun.Calibrate(Form, iTarget, Range));
+                Assert.True(Form.CalibrationInterface.GetActiveCalibrationCoefficients((uint)iTarget, 0, out Slopes, out Offsets));
+                Assert.Equal(fExpected, (bGain ? Slopes : Offsets)[iRange]);
+            }
+        }
+
+        [Theory]
+        [InlineData("--noise 10", -1, eCAL_RANGE.ONE, false, "Output voltage verification of Channel 1 Range 1 out of range... maximum iterations exceeded")]
+        [InlineData("--board falcon --fault gain:0=0.98", 0, eCAL_RANGE.TEN, true, "Output voltage verification of Channel 1 Range 10 Out Of Range")]
+        public void FailedVerificationLeavesTheSourceInStandby(string strBench, int iTarget, eCAL_RANGE Range, bool bVerifyOnlyStopOnError, string strLine)
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (Bench TheBench = new Bench(strBench))
+            using (DialogAnswerer Answerer = new DialogAnswerer(f => CalRun.Answer(f, "TST")))
+            {
+                ProductionTestForm Form = CalRun.Connect();
+
+                // Noise keeps the 1 V range out of tolerance through all three rounds; the drifting
+                // gain fails verification at once.
+                Private.Get<CheckBox>(Form, "VerifyOnlyCheckBox").Checked = bVerifyOnlyStopOnError;
+                Private.Get<CheckBox>(Form, "StopOnVerificationErrorCheckBox").Checked = bVerifyOnlyStopOnError;
+                Assert.False(CalRun.Calibrate(Form, iTarget, Range));
+                Assert.Contains(VoltageSourceTests.OutputLines(Form), l => l.StartsWith(strLine));
+                Assert.Equal(0.0, Bench.SourceOutput());
+            }
+        }
+
+        [Theory]
+        [InlineData("StartCalibrationBtn_Click", "CalibrationBackgroundWorker", "AnalogCalTabPage")]
+        [InlineData("StartDigCalButton_Click", "DigCalBackgroundWorker", "DigitalCalTabPage")]
+        public void RunThatCannotOpenItsLogsFailsAndFreesTheTabs(string strStart, string strWorker, string strPage)
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (Bench TheBench = new Bench())
+            using (DialogAnswerer Answerer = new DialogAnswerer(f => CalRun.Answer(f, "TST")))
+            {
+                ProductionTestForm Form = CalRun.Connect();
+                BackgroundWorker Worker = Private.Get<BackgroundWorker>(Form, strWorker);
+                Button FlashIdentity = Private.Get<Button>(Form, "FlashBoardIdentityButton");
+
+                Private.Get<TabControl>(Form, "CalibrationTabControl").SelectedTab = Private.Get<TabPage>(Form, strPage);
+                // A file stands where the board's log folder would be made, so the worker throws.
+                Private.Get<ConfigurationSettings>(Form, "TheConfigurationSettings").LogFileDirectory = Path.Combine(Folder.Path, "errors.txt");
+                Private.Click(Form, strStart);
+                Assert.True(Worker.IsBusy);
+                Connected.Pump(() => !Worker.IsBusy && FlashIdentity.Enabled);
+            }
+        }
+
         [Fact]
         public void StopEndsTheRunWithoutApplying()
         {

@@ -23,7 +23,6 @@ namespace QuadaLio.Tests
         [InlineData("phxTestAnalogFilters", "--fault gain:0=0", "Failed,1, ,Low Voltage=")]
         [InlineData("phxTestAnalogNoise", "", "Passed")]
         [InlineData("phxTestAnalogNoise", "--noise 2", "Failed Shorted & No Filter Test")]
-        [InlineData("phxTestAnalogOffsets", "", "Passed")]
         [InlineData("phxTestAnalogOffsets", "--fault offset:6=2", "Failed")]
         [InlineData("phxTestDebug", "", "Passed")]
         public void PanelPassesOnTheHealthyBenchAndFailsOnItsFault(string strPanel, string strBench, string strStatus)
@@ -55,6 +54,59 @@ namespace QuadaLio.Tests
                 ProductionTestForm Form = ConnectedForm("127.0.0.2");
 
                 Assert.StartsWith(strStatus, Run(Private.Get<PhoenixTestControl>(Form, strPanel)));
+            }
+        }
+
+        [Theory]
+        [InlineData("", "Passed", -32768f)]
+        [InlineData("--board falcon --fault vi-blank:0", "Failed", 32768f)]
+        public void AnalogOffsetsPutsBackTheOffsetsItFoundAndTheSourceInStandby(string strBench, string strStatus, float fOffset)
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            using (Bench TheBench = new Bench(strBench))
+            {
+                ProductionTestForm Form = ConnectedForm();
+                float fSlope, fRead;
+
+                // On the falcon the test's C3-VI target has no identity, so calibration mode is
+                // refused and no offset is saved or zeroed.
+                Assert.Equal(strStatus, Run(Private.Get<PhoenixTestControl>(Form, "phxTestAnalogOffsets")));
+                Assert.Equal(0.0, Bench.SourceOutput());
+                Assert.True(Private.Get<ProductionTest>(Form, "TheProductionTest").ReadCalibrationCoefficients(0, 5, out fSlope, out fRead));
+                Assert.Equal(fOffset, fRead);
+            }
+        }
+
+        [Fact]
+        public void AnalogReadTheBoardRefusesIsAnError()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            using (Bench TheBench = new Bench())
+            {
+                PhoenixTestControl Panel = Private.Get<PhoenixTestControl>(ConnectedForm(), "phxTestAnalogImpedance");
+                IOTest.CIOTest Test = (IOTest.CIOTest)Private.Get<PhoenixTestControl.WorkerCallback>(Panel, "m_WorkCallback").Target;
+
+                // The board answers channel 13 with a bad-parameter result and no reading.
+                Assert.Throws<IOTest.CIOTestEx>(() => Test.ReadAnalog(12, 10));
+            }
+        }
+
+        [Fact]
+        public void DigitalOutputsWithTheBoardGoneFailAndCloseTheirLog()
+        {
+            using (WorkFolder Folder = new WorkFolder())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
+            {
+                PhoenixTestControl Panel;
+                using (Bench TheBench = new Bench())
+                {
+                    Panel = Private.Get<PhoenixTestControl>(ConnectedForm(), "phxTestDigtalOutputs");
+                }
+
+                Assert.Equal("Unexpected Exception", Run(Panel));
+                Assert.Contains("Error Sending Command to Phoenix!", File.ReadAllText(Private.Get<string>(Panel, "m_strLogFile")));
             }
         }
 

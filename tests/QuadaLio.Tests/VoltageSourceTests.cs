@@ -38,12 +38,20 @@ namespace QuadaLio.Tests
         {
             using (WorkFolder Folder = new WorkFolder())
             using (Bench TheBench = new Bench())
+            using (DialogAnswerer Answerer = new DialogAnswerer())
             {
                 ProductionTestForm Form = new ProductionTestForm();
-                GPIBToolForm Tool = new GPIBToolForm(Form, Private.Get<ConfigurationSettings>(Form, "TheConfigurationSettings"));
+                using GPIBToolForm Tool = new GPIBToolForm(Form, Private.Get<ConfigurationSettings>(Form, "TheConfigurationSettings"));
                 ComboBox Command = Private.Get<ComboBox>(Tool, "CommandComboBox");
+                TextBox BoardID = Private.Get<TextBox>(Tool, "BoardID");
 
+                // A board ID that is no number fails the open, and the tool stays closed.
                 Private.Get<RadioButton>(Tool, "Fluke5440BAFVoltageSourceButton").Checked = true;
+                BoardID.Text = "GPIB0";
+                Private.Click(Tool, "OpenDevice_Click");
+                Assert.True(Private.Get<Button>(Tool, "OpenDeviceButton").Enabled);
+                Assert.False(Private.Get<Button>(Tool, "SendCommandButton").Enabled);
+                BoardID.Text = "0";
                 Private.Click(Tool, "OpenDevice_Click");
                 Command.Text = "SOUT +3.5";
                 Private.Click(Tool, "SendCommandButton_Click");

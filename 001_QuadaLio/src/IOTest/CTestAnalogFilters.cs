@@ -295,9 +295,10 @@ namespace QuadaLio.IOTest
                 strStatus = ex.Message;
                 if (this.m_LogFile != null) this.m_LogFile.Close();
 
-                // Ends calibration mode on the device after any failure so it is not left in that
-                // state.
+                // Ends calibration mode on the device and puts the calibrator in standby after any
+                // failure so neither is left in that state.
                 m_PTest.StopCalibration();
+                m_VoltageSource.SetCalibratorStandby();
 
                 // Returning 0 tells the caller the test has ended without passing.
                 return (0);
@@ -312,6 +313,7 @@ namespace QuadaLio.IOTest
                 }
 
                 m_PTest.StopCalibration();
+                m_VoltageSource.SetCalibratorStandby();
 
                 return (0);
             }

@@ -67,8 +67,8 @@ namespace QuadaLio.IOTest
             catch ( CIOTestEx ctest_ex )
             {
                 // The outputs are returned to input direction on every failure path, so the
-                // hardware is not left driving.
-                DigitalStop();
+                // hardware is not left driving; a link that fails the stop too keeps the status.
+                DigitalStopAfterFailure();
                 strStatus = ctest_ex.Message;
                 if (m_LogFile != null)
                 {
@@ -78,7 +78,7 @@ namespace QuadaLio.IOTest
             }
             catch( Exception ex)
             {
-                DigitalStop();
+                DigitalStopAfterFailure();
                 strStatus = "Unexpected Exception";
                 if(m_LogFile != null)
                 {
@@ -122,6 +122,21 @@ namespace QuadaLio.IOTest
             for (int chan = 0; chan < max_output; chan++)
             {
                 SetAuxDigitalDirection(chan, false);
+            }
+        }
+
+        /// <summary>
+        /// DigitalStop on a failure path: the test has already failed, so a stop that fails as
+        /// well is not raised over it.
+        /// </summary>
+        private void DigitalStopAfterFailure ()
+        {
+            try
+            {
+                DigitalStop();
+            }
+            catch (Exception)
+            {
             }
         }
 

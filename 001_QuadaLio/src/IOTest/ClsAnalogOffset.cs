@@ -11,8 +11,8 @@ namespace QuadaLio.IOTest
     {
         public ProductionTest m_PTest;
 
-        //! This is the saved information.
-        float[] m_faSavedOffsets;
+        //! This is the saved information; null where a channel's offset was not saved.
+        float?[] m_faSavedOffsets;
         /// <summary>
         /// Sizes both the saved offset array and the reading array passed to ReadADCSamples.
         /// </summary>
@@ -32,7 +32,7 @@ namespace QuadaLio.IOTest
 
             this.m_PTest = ptest;
 
-            this.m_faSavedOffsets = new float[m_max_chan];
+            this.m_faSavedOffsets = new float?[m_max_chan];
         }
 
         //! Doing work.
@@ -47,6 +47,7 @@ namespace QuadaLio.IOTest
                         this.m_iStep++;
                         this.m_iPercentDone += 5;
                         this.m_chan = 0;
+                        this.m_faSavedOffsets = new float?[m_max_chan];
                         // Cleared by any failing channel; the result is only checked after all
                         // channels are tested.
                         this.m_bPassed = true;
@@ -62,7 +63,7 @@ namespace QuadaLio.IOTest
                         m_VoltageSource.SetDCVoltage(4.0, 1000);
                         m_PTest.SetFalconOptions(1, ProductionTest.eFilterType.FILTER_NONE);
                         // Offsets are saved and zeroed only when calibration mode is entered;
-                        // otherwise the saved array stays all zero.
+                        // otherwise nothing is saved and nothing is restored.
                         if (this.m_PTest.PrepareForCalibration(false))   //! not using adjustments (i.e. Slope and offset coefficients)
                         {
                             //! This will write the current calibration coefficients offsets.
@@ -92,6 +93,7 @@ namespace QuadaLio.IOTest
                                 throw new CIOTestEx("Failed");
                             }
 
+                            StopTest();
                             this.m_iPercentDone = 100;
                             this.m_LogFile.Close();
                         }
@@ -100,8 +102,7 @@ namespace QuadaLio.IOTest
             }
             catch (CIOTestEx ex)
             {
-                // Restores the saved offsets after a failure. On success StopTest is never called,
-                // so the zeroed offsets stay written.
+                // Restores the saved offsets after a failure, as the final step does on success.
                 StopTest();
                 strStatus = ex.Message;
                 if (this.m_LogFile != null)
@@ -181,10 +182,10 @@ namespace QuadaLio.IOTest
                 float fSlope;
                 float fOffset;
                 // The read is needed to get the current slope, so only the offset changes on
-                // restore.
-                if (this.m_PTest.ReadCalibrationCoefficients(chan, iRange, out fSlope, out fOffset) == true)
+                // restore. Channels whose offset was never saved are left as they are.
+                if (this.m_faSavedOffsets[chan].HasValue && this.m_PTest.ReadCalibrationCoefficients(chan, iRange, out fSlope, out fOffset) == true)
                 {
-                    fOffset = this.m_faSavedOffsets[chan];
+                    fOffset = this.m_faSavedOffsets[chan].Value;
                     this.m_PTest.WriteCalibrationCoefficients(chan, iRange, fSlope, fOffset);
                 }
             }
@@ -226,10 +227,19 @@ namespace QuadaLio.IOTest
                         results, chan + 1, averageReading[chan].ToString("F2"));
                     m_LogFile.WriteLine(Str);
                 }
+                else
+                {
+                    this.m_bPassed = false;
+                    m_LogFile.WriteLine(String.Format("Failed, AIN {0,-2}, Read failed", chan + 1));
+                }
+            }
+            else
+            {
+                this.m_bPassed = false;
+                m_LogFile.WriteLine(String.Format("Failed, AIN {0,-2}, Range setup failed", chan + 1));
             }
 
-            // Runs even when range setup or the read fails; that channel logs nothing and does not
-            // fail the test.
+            // Runs even when range setup or the read fails; that channel is logged as failed.
             this.m_PTest.DisconnectAllADCChannelsFromFrontEnd();
         }
     }

@@ -125,47 +125,51 @@ namespace QuadaLio.IOTest
 
     
 
-            m_PTest.SetFalconOptions(1, ProductionTest.eFilterType.FILTER_NONE);
-            // If preparation fails, every channel step is skipped, but the cleanup below still
-            // runs.
-            if (m_PTest.PrepareForCalibration(false) == true)
+            try
             {
-                WriteCoefficents(MeasuringRange);
-
-                for (int chan = 0; chan < 12; chan++)
+                m_PTest.SetFalconOptions(1, ProductionTest.eFilterType.FILTER_NONE);
+                // If preparation fails, every channel step is skipped, but the cleanup below still
+                // runs.
+                if (m_PTest.PrepareForCalibration(false) == true)
                 {
-                    if (m_ProdTestForm.m_eConnectionType == eConnectionType.CONNECTED_AM2)
-                    {
-                        ConnectChargePodChannels(chan, true);
-                    }
-                    SetupAnalogInputs(chan, eINPUT_SETUP_TYPE.INPUT_SETUP_SINGLE_ENDED_100K);
+                    WriteCoefficents(MeasuringRange);
 
-
-                    if (m_PTest.SetMeasuringRangeAndConnectChannel(MeasuringRange, chan))
+                    for (int chan = 0; chan < 12; chan++)
                     {
-                        // Two samples are read per channel. The values in fValues are overwritten
-                        // each time and are not logged or checked.
-                        for (int samples = 0; samples < 2; samples++)
+                        if (m_ProdTestForm.m_eConnectionType == eConnectionType.CONNECTED_AM2)
                         {
-                            if (m_PTest.ReadADCSamples(ref fValues))
+                            ConnectChargePodChannels(chan, true);
+                        }
+                        SetupAnalogInputs(chan, eINPUT_SETUP_TYPE.INPUT_SETUP_SINGLE_ENDED_100K);
+
+
+                        if (m_PTest.SetMeasuringRangeAndConnectChannel(MeasuringRange, chan))
+                        {
+                            // Two samples are read per channel. The values in fValues are overwritten
+                            // each time and are not logged or checked.
+                            for (int samples = 0; samples < 2; samples++)
                             {
+                                if (m_PTest.ReadADCSamples(ref fValues))
+                                {
 
-                                System.Threading.Thread.Sleep(10);
+                                    System.Threading.Thread.Sleep(10);
 
 
+                                }
                             }
                         }
                     }
                 }
             }
-
-            // Cleanup runs whether or not preparation succeeded, so the ADC is disconnected and
-            // the source is at 0 V in standby afterwards. It does not run if an exception escapes
-            // earlier in the method.
-            m_PTest.DisconnectAllADCChannelsFromFrontEnd();
-            m_PTest.StopCalibration();
-            m_VoltageSource.SetDCVoltage(0.0, 1000);
-            m_VoltageSource.SetCalibratorStandby();
+            finally
+            {
+                // Cleanup runs whether or not preparation succeeded, and also when an exception
+                // escapes, so the ADC is disconnected and the source is at 0 V in standby afterwards.
+                m_PTest.DisconnectAllADCChannelsFromFrontEnd();
+                m_PTest.StopCalibration();
+                m_VoltageSource.SetDCVoltage(0.0, 1000);
+                m_VoltageSource.SetCalibratorStandby();
+            }
             
         }
 

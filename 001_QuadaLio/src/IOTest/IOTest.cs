@@ -230,9 +230,9 @@ namespace QuadaLio.IOTest
             int iSubCmd = System.BitConverter.ToInt32(Reply, iIndex);
             iIndex+=4;
 
-            // Only the analog read carries a float; any other sub-command fails with -1 and leaves
-            // fValue at zero.
-            if (SubCommand == ePTACTION_TYPE.PTACT_AINPUT_READ)
+            // Only a successful analog read carries a float; any other sub-command or a non-zero
+            // result fails with -1 and leaves fValue at zero.
+            if (SubCommand == ePTACTION_TYPE.PTACT_AINPUT_READ && iSubCmd == 0)
             {
                 fValue = System.BitConverter.ToSingle(Reply, iIndex);
             }
