@@ -144,6 +144,12 @@ namespace QuadaLio
 
         private void FlashFPGAButton_Click(object sender, EventArgs e)
         {
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
+
             BACK_GROUND_BOARD_TESTS_RUN_ARG bgTest;
             bgTest = new BACK_GROUND_BOARD_TESTS_RUN_ARG();
             FLASH_MEMORY_ARGS flashMemoryArg;
@@ -152,12 +158,6 @@ namespace QuadaLio
             using OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = "lca";
             openDialog.Filter = "LCA files (*.lca)|*.lca";
-
-            // The shared worker may still be ending a cancelled run; starting it then throws.
-            if (BoardTestBackgroundWorker.IsBusy)
-            {
-                return;
-            }
 
             if (openDialog.ShowDialog() == DialogResult.OK)
             {
@@ -269,6 +269,12 @@ namespace QuadaLio
 
         private void FlashMainDSPButton_Click(object sender, EventArgs e)
         {
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
+
             BACK_GROUND_BOARD_TESTS_RUN_ARG bgTest;
             bgTest = new BACK_GROUND_BOARD_TESTS_RUN_ARG();
             FLASH_MEMORY_ARGS flashMemoryArg;
@@ -277,12 +283,6 @@ namespace QuadaLio
             using OpenFileDialog openDialog = new OpenFileDialog();
             openDialog.DefaultExt = "hex";
             openDialog.Filter = "Hex files (*.hex)|*.hex";
-
-            // The shared worker may still be ending a cancelled run; starting it then throws.
-            if (BoardTestBackgroundWorker.IsBusy)
-            {
-                return;
-            }
 
             if (openDialog.ShowDialog() == DialogResult.OK)
             {
@@ -332,18 +332,18 @@ namespace QuadaLio
 
         private void StartDDR2MemoryTestButton_Click(object sender, EventArgs e)
         {
+            // The shared worker may still be ending a cancelled run; starting it then throws.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
+
             BACK_GROUND_BOARD_TESTS_RUN_ARG bgTest;
             bgTest = new BACK_GROUND_BOARD_TESTS_RUN_ARG();
             DDR2_MEMORY_TEST_ARG ddr2Args;
             ddr2Args = new DDR2_MEMORY_TEST_ARG();
             ddr2Args.StartAddress = (uint) DDR2MemoryStartAddress.Value;
             ddr2Args.Length = (uint) DDR2MemoryAddressLength.Value;
-
-            // The shared worker may still be ending a cancelled run; starting it then throws.
-            if (BoardTestBackgroundWorker.IsBusy)
-            {
-                return;
-            }
             if (MemoryFillTestButton.Checked)
             {
                 ddr2Args.WhichTest = eDDR2_MEMORY_TEST.MEMORY_FILL_TEST;

@@ -387,6 +387,13 @@ namespace QuadaLio
 
         private void FlashEncoderDSPButton_Click(object sender, EventArgs e)
         {
+            // RunWorkerAsync throws while the shared worker is busy, for example while continuous
+            // sampling or a cancelled run is still ending, so the click does nothing then.
+            if (BoardTestBackgroundWorker.IsBusy)
+            {
+                return;
+            }
+
             var myFlashMemoryImageArgs = new BACK_GROUND_BOARD_TESTS_RUN_ARG();
             var myFlashMemoryArgs = new FLASH_MEMORY_ARGS();
             using var myFileDialogBox = new OpenFileDialog
@@ -395,13 +402,6 @@ namespace QuadaLio
                 Filter = "Hex files (*.hex)|*.hex"
             };
             const string FILE_NAME_ID = "encoder.";
-
-            // RunWorkerAsync throws while the shared worker is busy, for example while continuous
-            // sampling or a cancelled run is still ending, so the click does nothing then.
-            if (BoardTestBackgroundWorker.IsBusy)
-            {
-                return;
-            }
 
             if (myFileDialogBox.ShowDialog() == DialogResult.OK)
             {
